@@ -1,0 +1,9 @@
+using System;
+
+namespace Advise.Common
+{
+    public class Wrapper<T>
+    {
+        public T Object { get; set; }
+    }
+}
