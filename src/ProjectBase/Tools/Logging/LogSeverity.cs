@@ -1,0 +1,11 @@
+namespace ProjectBase.Tools.Logging
+{
+    public enum LogSeverity
+    {
+        DebugInfo,
+        Info,
+        Warning,
+        Error,
+        Fatal
+    }
+}
