@@ -30,13 +30,13 @@ namespace Advise.Common
 
         public Settings()
         {
-            int maxConn, threadPoolMain;
+            int maxConn, threadPoolMin;
 
             bool hasMaxConn = TryGetAppSettingValue(EAppSettings.XServerMaxConnection.ToString(), out maxConn);            
-            bool hasThreadPoolMain = TryGetAppSettingValue(EAppSettings.ThreadPoolMinThreads.ToString(), out threadPoolMain);
+            bool hasThreadPoolMin = TryGetAppSettingValue(EAppSettings.ThreadPoolMinThreads.ToString(), out threadPoolMin);
 
             _xServerMaxConnection = hasMaxConn == false ? default(Nullable<Int32>) : maxConn;
-            _threadPoolMinThreads = hasThreadPoolMain == false ? default(Nullable<Int32>) : threadPoolMain;
+            _threadPoolMinThreads = hasThreadPoolMin == false ? default(Nullable<Int32>) : threadPoolMin;
 
             string virtualHost = ProjectBase.Utils.Configuration.GetAppSettingValue(EAppSettings.VirtualIP.ToString());
             _mirroringEnabled = !String.IsNullOrEmpty(virtualHost);
