@@ -56,11 +56,11 @@ namespace Advise.Common.Tools.Logging
             {
                 SmtpClient smtpClient = new SmtpClient(emailConfiguration.Host, emailConfiguration.Port);
 
-                Logger fileLogger = new EmailLogger(smtpClient, emailConfiguration.From, emailConfiguration.To);
-                fileLogger.SeverityThreshold = emailConfiguration.Severity;
-                fileLogger.Formatter.FormatString = emailConfiguration.DateFormatString;
+                Logger emailLogger = new EmailLogger(smtpClient, emailConfiguration.From, emailConfiguration.To);
+                emailLogger.SeverityThreshold = emailConfiguration.Severity;
+                emailLogger.Formatter.FormatString = emailConfiguration.DateFormatString;
 
-                Logger.AddLogger(emailConfiguration.Name, fileLogger);
+                Logger.AddLogger(emailConfiguration.Name, emailLogger);
             }
 
             if (socketConfiguration != null && socketConfiguration.Enabled == true)
