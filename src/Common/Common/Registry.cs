@@ -16,8 +16,7 @@ namespace Advise.Common
                     hklm = hklm.OpenSubKey(@"Software\TORBETOR Broadcast Equipment\Common");
                     if (hklm != null && hklm.GetValue("Global Serial Number") != null)
                     {
-                        string result = hklm.GetValue("Global Serial Number").ToString();
-                        return result;
+                        return hklm.GetValue("Global Serial Number").ToString();
                     }
                         
                 }
